@@ -111,12 +111,10 @@ namespace QuickGolf {
                 Debug.LogError("InitDataObj is null");
 
             interAdCount = PrefsCenter.GameOversCount;
-            // On the very first session sound is switched on and Sessions is counted twice, so it
-            // reads 2 after the first launch.
+            // On the very first session sound is switched on.
             if (PrefsCenter.Sessions == 0)
             {
                 PrefsCenter.IsSoundOn = true;
-                PrefsCenter.Sessions++;
             }
             PrefsCenter.Sessions++;
 
@@ -486,9 +484,9 @@ namespace QuickGolf {
             if (settings.BallCtrlType == BallCtrlTypes.RotateAndPower)
                 return;
 
-            // The wind value is added to both velocity parts the same way. Rotate-and-power shots
-            // are left out because they are started in UpdatePlaying.
-            ball.ChangeState(BallStates.Punched, settings.BallCtrlType, velocity.x + windGener.AddToVelocity, velocity.y + windGener.AddToVelocity);
+            // The wind blows along x, so it is added to the horizontal part only. Rotate-and-power
+            // shots are left out because they are started in UpdatePlaying.
+            ball.ChangeState(BallStates.Punched, settings.BallCtrlType, velocity.x + windGener.AddToVelocity, velocity.y);
         }
 
         void InterstitialAdShow()

@@ -34,6 +34,11 @@ namespace QuickGolf
 			OnBtnThemesShow.Invoke();
 		}
 
+		public void BtnLike()
+		{
+			OnBtnLike.Invoke();
+		}
+
 		public void BtnLeadeBoards()
 		{
 			OnBtnLeadeBoards.Invoke();
