@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 
-#pragma warning disable 649
-
 namespace QuickGolf
 {
 	/// <summary>

@@ -1,8 +1,6 @@
 using UnityEngine;
 using Zenject;
 
-#pragma warning disable 649
-
 namespace QuickGolf
 {
 	/// <summary>

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 
-#pragma warning disable 649
-
 namespace QuickGolf
 {
 	public class LeaderBoardSettings

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-#pragma warning disable 649
-
 namespace QuickGolf
 {
 	/// <summary>

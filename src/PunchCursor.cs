@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-#pragma warning disable 649
-
 namespace QuickGolf
 {
 	/// <summary>

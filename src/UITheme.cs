@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Zenject;
 
-#pragma warning disable 649
-
 namespace QuickGolf
 {
 	/// <summary>
