@@ -148,6 +148,7 @@ namespace Zenject
     public class SceneContext : MonoBehaviour
     {
         public readonly List<MonoInstaller> Installers = new List<MonoInstaller>();
+        List<ITickable> tickables;
 
         public DiContainer Container { get; private set; }
 
@@ -162,11 +163,12 @@ namespace Zenject
             Container.ResolveEvery();
             foreach (var behaviour in FindObjectsOfType<MonoBehaviour>()) Container.Inject(behaviour);
             foreach (var initializable in Container.ResolveAll<IInitializable>()) initializable.Initialize();
+            tickables = Container.ResolveAll<ITickable>();
         }
 
         void Update()
         {
-            foreach (var tickable in Container.ResolveAll<ITickable>()) tickable.Tick();
+            foreach (var tickable in tickables) tickable.Tick();
         }
 
         public void Dispose()
