@@ -437,7 +437,7 @@ namespace QuickGolf {
 
         /// <summary>
         /// After the delay at most one post-game screen is chosen. Rate-us, once it is due, takes
-        /// the place of both the ad and the game-over menu.
+        /// the place of the ad; the game has no rate-us screen, so it goes on to the game-over menu.
         /// </summary>
         IEnumerator WaitAndBeforGameOverMenus(float waitTime)
         {
@@ -454,6 +454,7 @@ namespace QuickGolf {
                 // The flag is stored, so the rate-us turn comes at most once across sessions.
                 PrefsCenter.IsRateUs = true;
                 isMenuStateSelect = true;
+                menuHandler.ChangeState(MenuStates.GameOver, true);
             }
 
             //REV 4 VIDEO

@@ -115,6 +115,17 @@ namespace QuickGolf
 		{
 		    if (state != null)
 				state.Dispose();		    
+
+			MenuTestEvent.InGameStart -= InGameStart;
+			MenuTestEvent.InGameTimer -= InGameTimer;
+			MenuTestEvent.GameOver -= GameOver;
+			MenuTestEvent.ShowText -= ShowText;
+			MenuTestEvent.RateUs -= RateUs;
+			MenuTestEvent.Gift -= Gift;
+			MenuTestEvent.EarnCoins -= EarnCoins;
+			MenuTestEvent.ThemeShow -= ThemeShow;
+			MenuTestEvent.RewardedVideo -= RewardedVideo;
+			MenuTestEvent.Tutorial -= Tutorial;
 		}
 
 	    #region Test

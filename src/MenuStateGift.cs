@@ -33,8 +33,8 @@ namespace QuickGolf
 
         private void OpenGift()
         {
-           // The flag ignores repeated taps while the delayed coroutines run; Stop resets it for
-           // the next visit.
+           // The flag ignores repeated taps while the delayed coroutines run; Stop clears it,
+           // which calls off the reward that is still pending.
            if(!isClickOnGift){
                 menuHandler.Async.StartCoroutine(WaitAndCircleAppear(1.1f));
                 isClickOnGift = true;
@@ -55,12 +55,14 @@ namespace QuickGolf
         private IEnumerator WaitAndPlayClip(float waitTime)
         {
             yield return new WaitForSeconds(waitTime);
+            if (!isClickOnGift) yield break;
             if (PlayerPrefs.GetInt("Sound") == 1) auPlayer.Play(menuHandler.AudioSource, settings.ClipCoinsGet);
         }
 
         private IEnumerator WaitAndStopState(float waitTime)
         {
             yield return new WaitForSeconds(waitTime);
+            if (!isClickOnGift) yield break;
             // The reward is passed to EarnCoins, which adds it to the balance only when the player
             // collects it.
             int rndCoins = Tools.RandomInt(settings.MinCoins, settings.MaxCoins);

@@ -305,6 +305,9 @@ public class GameTests
             Assert.Equal(MenuStates.EarnCoins, game.State);
             Assert.InRange(int.Parse(Game.Text("TxtEarnedCoins")), 5, 20);
             Assert.Contains("sound: CoinsGet", game.Output);
+
+            game.Do("test MenuTestEvent.Gift", "click MenuEvent.GiftOpen", "wait 0.5", "click MenuEvent.BtnGetCoins", "wait 2");
+            Assert.Equal(MenuStates.GameOver, game.State);
         }
     }
 
@@ -419,20 +422,22 @@ public class GameTests
     }
 
     [Fact]
-    public void RateUs_TakesThePlaceOfTheGameOverScreenOnlyOnce()
+    public void RateUs_TakesThePlaceOfTheInterstitialOnlyOnceAndTheGameOverScreenStillShows()
     {
         using (var game = new Game())
         {
+            var mark = typeof(GameController).GetField("interAdCount", BindingFlags.Instance | BindingFlags.NonPublic);
             RateData rate = game.Get<GameController>().InitDataObj.Rate;
             rate.isEnabled = true;
-            PrefsCenter.GameOversCount = rate.showAfter;
+            PrefsCenter.GameOversCount = rate.showAfter + 2;
             game.Do("play", "wait 0.1", "hit OutOfBounds", "wait 2");
             Assert.True(PrefsCenter.IsRateUs);
-            Assert.Equal(MenuStates.ShowText, game.State);
+            Assert.Equal(MenuStates.GameOver, game.State);
+            Assert.Equal(0, mark.GetValue(game.Get<GameController>()));
 
             game.Do("test GameTestEvent.RestartNewGame", "wait 0.1", "hit OutOfBounds", "wait 2");
             Assert.Equal(MenuStates.GameOver, game.State);
-            Assert.Equal(rate.showAfter + 2, PrefsCenter.GameOversCount);
+            Assert.Equal(rate.showAfter + 4, mark.GetValue(game.Get<GameController>()));
         }
     }
 }
