@@ -405,7 +405,7 @@ namespace QuickGolf {
                 InterstitialAdShow();
             }
             // The bool is handed on to the game-over menu state as its constructor argument.
-            menuHandler.ChangeState(MenuStates.GameOver, settings.IsBonusesInMenuGameover ? true : false);
+            menuHandler.ChangeState(MenuStates.GameOver, settings.IsBonusesInMenuGameover);
         }
 
         void OutOfBounds()
@@ -498,7 +498,7 @@ namespace QuickGolf {
 
             // Passes once the number of game overs since the last pass reaches interAdChance. With
             // chance 3 and a mark of 5, it passes at 8 and moves the mark to 8.
-            if (UnityEngine.Mathf.Abs(PrefsCenter.GameOversCount - interAdCount) >= InitDataObj.Ads.interAdChance)
+            if (Mathf.Abs(PrefsCenter.GameOversCount - interAdCount) >= InitDataObj.Ads.interAdChance)
             {
                 interAdCount = PrefsCenter.GameOversCount;
             }

@@ -65,7 +65,7 @@ namespace QuickGolf
             if (SteamManager.Initialized){
                 // The score is uploaded only when Steam is initialized; the upload callback
                 // ignores the result.
-                LapinerTools.Steam.SteamLeaderboardsMain.Instance.UploadScore( "★ ★ ★   TOP   ★ ★ ★", (int)menuHandler.LevelScore, (p_onUploadedScore) => {
+                LapinerTools.Steam.SteamLeaderboardsMain.Instance.UploadScore( "★ ★ ★   TOP   ★ ★ ★", menuHandler.LevelScore, (p_onUploadedScore) => {
                 });
             }
 
